@@ -19,6 +19,8 @@ public static class Scenes
     static readonly string[] names = { "Alice", "Bob", "Carol", "Dave" };
     static GameObject root;
     static ScreenRaycast blocker;
+    static Ledger ledger;
+    static Button send;
 
     public static void Build(string scene)
     {
@@ -30,6 +32,8 @@ public static class Scenes
             "block" => BlockScene,
             "blockchain" => BlockchainScene,
             "merkle" => MerkleScene,
+            "bank" => BankScene,
+            "ledger" => LedgerScene,
             "wallet" => WalletScene,
             "benchmark" => BenchmarkScene,
             _ => throw new ArgumentException("no scene " + scene),
@@ -224,6 +228,96 @@ public static class Scenes
                 node.rightNode = nodes[(i - 4) * 2 + 1];
             }
         }
+    }
+
+    // What both bank scenes share: the blocker, the account panel, the send panel, the ledger
+    // with three slots and three accounts, one button each.
+    static BankAcc[] Accounts(bool decentralized)
+    {
+        blocker = Add<ScreenRaycast>("blocker", active: false);
+        Click(blocker.gameObject, blocker.Exit);
+        AccViewer viewer = Add<AccViewer>("accountPanel", active: false);
+        viewer.screen = blocker;
+        viewer.accName = Add<TMP_Text>("accName", viewer.gameObject);
+        viewer.balanceText = Field("balance", viewer.gameObject);
+        GameObject sendPanel = Obj("sendPanel", active: false);
+        viewer.amount = Field("amount", sendPanel);
+        send = Btn("send", viewer.Send, sendPanel);
+        ledger = Add<Ledger>("ledger", active: false);
+        ledger.viewers = new List<TxViewer>();
+        for (int i = 0; i < 3; i++)
+        {
+            string slotName = "slot" + i;
+            TxViewer slot = Add<TxViewer>(slotName, ledger.gameObject);
+            slot.txNum = Add<TMP_Text>(slotName + ".num", slot.gameObject);
+            slot.from = Field(slotName + ".from", slot.gameObject);
+            slot.amount = Field(slotName + ".amount", slot.gameObject);
+            slot.to = Field(slotName + ".to", slot.gameObject);
+            if (decentralized)
+            {
+                slot.amount.onValueChanged.AddListener(_ => slot.UpdateAmount());
+            }
+            ledger.viewers.Add(slot);
+        }
+        blocker.viewers = new[] { viewer.gameObject, sendPanel, ledger.gameObject };
+        BankAcc[] accounts = new BankAcc[3];
+        for (int i = 0; i < 3; i++)
+        {
+            BankAcc account = accounts[i] = Add<BankAcc>(names[i]);
+            Click(account.gameObject, account.ViewAccount);
+            account.accName = names[i];
+            account.balance = 5000 - 2000 * i;
+            account.screen = blocker;
+            account.viewer = viewer;
+            account.sendViewer = sendPanel;
+            account.isDecentralized = decentralized;
+            Btn("to" + names[i], () => viewer.SetReciever(account), sendPanel);
+        }
+        // Every account hands on the same two panels, so one send-funds button serves them all.
+        Btn("sendFunds", accounts[0].SendFunds, viewer.gameObject);
+        return accounts;
+    }
+
+    static Bank NewBank(string name, BankAcc[] accounts, bool accountTransactions)
+    {
+        Bank bank = Add<Bank>(name);
+        bank.accounts = accounts;
+        bank.screen = blocker;
+        bank.ledger = ledger;
+        bank.transactionList = new List<Tx>();
+        bank.accountTransactions = accountTransactions;
+        return bank;
+    }
+
+    static void BankScene()
+    {
+        Bank bank = NewBank("Bank", Accounts(false), true);
+        Btn("viewLedger", bank.ViewLedger);
+        CashPrinter printer = Add<CashPrinter>("printer");
+        // The cash prefab: a template kept under an inactive holder, as an asset is out of the scene.
+        printer.cash = Obj("cash", Obj("prefabs", active: false));
+        printer.cash.AddComponent<Image>().color = Valid;
+    }
+
+    static void LedgerScene()
+    {
+        BankAcc[] accounts = Accounts(true);
+        Bank[] banks = new Bank[3];
+        for (int i = 0; i < 3; i++)
+        {
+            banks[i] = accounts[i].ledger = NewBank(names[i] + "Ledger", accounts, false);
+        }
+        Network network = Add<Network>("Network");
+        network.youBank = banks[0];
+        network.otherNodes = new[] { banks[1], banks[2] };
+        network.chainsToIgnore = new[] { Obj("BobChain"), Obj("CarolChain") };
+        network.chainToInclude = Obj("yourChain", active: false);
+        network.valid = Valid;
+        network.invalid = Invalid;
+        network.background = Add<Image>("background");
+        network.SendButton = send;
+        network.note = Obj("note", active: false);
+        network.screen = blocker;
     }
 
     static void WalletScene()

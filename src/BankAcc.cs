@@ -36,6 +36,7 @@ public class BankAcc : MonoBehaviour
         viewer.gameObject.SetActive(true);
 
         //set infomration
+        viewer.account = this;
         viewer.accName.text = accName;
         // For a balance of 2500 this shows "$2500".
         viewer.balanceText.text = '$' + balance.ToString();
