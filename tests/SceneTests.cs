@@ -48,13 +48,16 @@ public class SceneTests
         Assert.True(done());
     }
 
-    [Fact]
-    public void HashShowsTheDigestPicked()
+    [Theory]
+    [InlineData("", 0, "e3b0c44298fc1c149afbf4c8996fb92427ae41e4649b934ca495991b7852b855")]
+    [InlineData("abc", 1, "900150983cd24fb0d6963f7d28e17f72")]
+    [InlineData("abc", 2, "a9993e364706816aba3e25717850c26c9cd0d89d")]
+    [InlineData("abc", 3, "cb00753f45a35e8bb5a03d699ac65007272c32ab0eded1631a8b605a43ff5bed8086072ba1e7cc2358baeca134c825a7")]
+    [InlineData("abc", 4, "ddaf35a193617abacc417349ae20413112e6fa4e89a97ea20a9eeee64b55d39a2192992a274fc1a836ba3c23a3feebbd454d4423643ce80e2a9ac94fa54ca49f")]
+    public void HashShowsTheDigestPicked(string input, int pick, string digest)
     {
-        Play("hash", "type input abc\npick algorithm 1\nclick hash");
-        Assert.Equal("900150983cd24fb0d6963f7d28e17f72", Text("preview"));
-        Play("hash", "click hash");
-        Assert.Equal("e3b0c44298fc1c149afbf4c8996fb92427ae41e4649b934ca495991b7852b855", Text("preview"));
+        Play("hash", "type input " + input + "\npick algorithm " + pick + "\nclick hash");
+        Assert.Equal(digest, Text("preview"));
     }
 
     [Fact]
