@@ -76,6 +76,13 @@ public static class Scenes
         return Click(Obj(name, parent), action);
     }
 
+    // The blocker panel, hidden; a click on it exits.
+    static void Blocker()
+    {
+        blocker = Add<ScreenRaycast>("blocker", active: false);
+        Click(blocker.gameObject, blocker.Exit);
+    }
+
     static void MenuScene()
     {
         SceneControl control = Add<SceneControl>("SceneControl");
@@ -181,8 +188,7 @@ public static class Scenes
 
     static void MerkleScene()
     {
-        blocker = Add<ScreenRaycast>("blocker", active: false);
-        Click(blocker.gameObject, blocker.Exit);
+        Blocker();
         TransactionViewer txViewer = Add<TransactionViewer>("txViewer", active: false);
         txViewer.screen = blocker.gameObject;
         txViewer.txNum = Add<TMP_Text>("txNum", txViewer.gameObject);
@@ -234,8 +240,7 @@ public static class Scenes
     // with three slots and three accounts, one button each.
     static BankAcc[] Accounts(bool decentralized)
     {
-        blocker = Add<ScreenRaycast>("blocker", active: false);
-        Click(blocker.gameObject, blocker.Exit);
+        Blocker();
         AccViewer viewer = Add<AccViewer>("accountPanel", active: false);
         viewer.screen = blocker;
         viewer.accName = Add<TMP_Text>("accName", viewer.gameObject);

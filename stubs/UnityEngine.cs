@@ -105,7 +105,6 @@ namespace UnityEngine
                 {
                     if (invocation.repeat < 0)
                     {
-                        invocation.cancelled = true;
                         invokes.Remove(invocation);
                     }
                     invocation.due += invocation.repeat;
@@ -186,11 +185,18 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component, new()
         {
-            T component = new T { gameObject = this };
+            return (T)Add(typeof(T));
+        }
+
+        // The components that the type requires come with it.
+        Component Add(Type type)
+        {
+            Component component = (Component)Activator.CreateInstance(type);
+            component.gameObject = this;
             components.Add(component);
-            foreach (RequireComponent required in typeof(T).GetCustomAttributes<RequireComponent>())
+            foreach (RequireComponent required in type.GetCustomAttributes<RequireComponent>())
             {
-                components.Add(required.Add(this));
+                Add(required.type);
             }
             Engine.Sync();
             return component;
@@ -284,18 +290,11 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class)]
     public class RequireComponent : Attribute
     {
-        readonly Type type;
+        internal readonly Type type;
 
         public RequireComponent(Type requiredComponent)
         {
             type = requiredComponent;
-        }
-
-        internal Component Add(GameObject owner)
-        {
-            Component component = (Component)Activator.CreateInstance(type);
-            component.gameObject = owner;
-            return component;
         }
     }
 
