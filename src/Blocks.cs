@@ -43,6 +43,8 @@ public class Blocks : MonoBehaviour
     //when preview button is clicked
     public void PreviewBlock()
     {
+        //take the previous block's mine off the button, so one click mines only this block
+        mineButton.onClick.RemoveListener(blockchain.currBlock.Mine);
         blockchain.currBlock = this;
         
         //add mine to button

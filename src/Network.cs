@@ -40,8 +40,8 @@ public class Network : MonoBehaviour
         //go through each ledgers:
         for(int i = 0; i < otherNodes.Length; i++)
         {
-            //if the network hash of your ledger is not equal to the decntralized system:
-            if(youBank.bankNetworkHash != otherNodes[i].bankNetworkHash)
+            //if the network hash of your ledger is not equal to any node of the decntralized system:
+            if(System.Array.Exists(otherNodes, node => node.bankNetworkHash != youBank.bankNetworkHash))
             {
                 //go through all chains and turn them off
                 for(int a = 0; a < chainsToIgnore.Length; a++)
@@ -79,8 +79,7 @@ public class Network : MonoBehaviour
                 //go though each and turn them on
                 for(int i2 = 0; i2 < chainsToIgnore.Length; i2++)
                 {
-                    // The else branch runs per node, so with several nodes the last node compared
-                    // decides what is shown this frame.
+                    // Only reached when every node's hash equals yours.
                     chainsToIgnore[i2].SetActive(true);
                 }
 

@@ -466,6 +466,11 @@ namespace UnityEngine.Events
             calls.Add(call);
         }
 
+        public void RemoveListener(UnityAction call)
+        {
+            calls.Remove(call);
+        }
+
         public void Invoke()
         {
             foreach (UnityAction call in calls.ToArray())
@@ -482,6 +487,11 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             calls.Add(call);
+        }
+
+        public void RemoveAllListeners()
+        {
+            calls.Clear();
         }
 
         public void Invoke(T0 arg0)

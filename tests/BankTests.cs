@@ -70,5 +70,9 @@ public class BankTests
         Assert.Equal(new[] { true, true, false, false }, new[] { "BobChain", "CarolChain", "yourChain", "note" }.Select(Shown));
         Assert.Equal(Scenes.Valid, network.background.color);
         Assert.True(network.SendButton.interactable);
+        // Another copy that differs breaks the network too, though a later copy matches yours.
+        Do("click Bob\ntype slot0.amount 1");
+        Assert.Equal(new[] { true, false }, new[] { "note", "blocker" }.Select(Shown));
+        Assert.Equal(Scenes.Invalid, network.background.color);
     }
 }

@@ -115,9 +115,12 @@ public class SceneTests
         Do("click block1");
         Assert.Equal("Block No. 1", Text("index"));
         Assert.Equal(blocks[1].previousHash, Text("previousHash"));
-        // The shared button mines every block it has been shown; wait for both to stop.
-        Do("click mine");
-        RunUntil(() => blocks[0].blockHash.StartsWith("00") && blocks[1].blockHash.StartsWith("00") && blocks[1].GetComponent<Image>().color.Equals(Scenes.Valid));
+        // Shown again, block 1 still mines alone, and the genesis keeps its hash.
+        string genesisHash = blocks[0].blockHash;
+        Do("click block0\nclick block1\nclick mine");
+        RunUntil(() => blocks[1].GetComponent<Image>().color.Equals(Scenes.Valid));
+        Assert.StartsWith("00", blocks[1].blockHash);
+        Assert.Equal(genesisHash, blocks[0].blockHash);
         Do("type data edited");
         Assert.Equal(new[] { Scenes.Valid, Scenes.Invalid, Scenes.Invalid }, blocks.Select(b => b.GetComponent<Image>().color));
     }
