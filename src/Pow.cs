@@ -56,7 +56,7 @@ public class Pow : MonoBehaviour
     public void CheckHash()
     {
         //if theres a hash
-        if(guessText.text.Substring(0, diff) == zeroes)
+        if(guessText.text.StartsWith(zeroes))
         {
             //reenable mining
             mine.interactable = true;

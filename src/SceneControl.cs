@@ -110,6 +110,11 @@ public class SceneControl : MonoBehaviour
                 }
                 charIndex++;
             }
+            // A tag that ends the text ends the typing too.
+            if(charIndex >= textChar.Length - 1)
+            {
+                CancelInvoke();
+            }
         }
         dialogTextPreview.text += textChar[charIndex];
         charIndex++;

@@ -14,7 +14,8 @@ public class TransactionViewer : MonoBehaviour
     void OnEnable()
     {
         // Added before the text is set, so the assignments below fire it and write the same amount
-        // back. Each enable adds another listener.
+        // back. The listener of the last enable goes first, so only one runs.
+        amount.onValueChanged.RemoveAllListeners();
         amount.onValueChanged.AddListener((string _) => OnChangeAmount());
         txNum.text = ("TX 0" + transaction.txNum);
         from.text = transaction.from;
