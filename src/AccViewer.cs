@@ -43,7 +43,7 @@ public class AccViewer : MonoBehaviour
             Tx tx = ScriptableObject.CreateInstance("Tx") as Tx;
             
             //initiate new transaction
-            tx.Init(allBanks[i].transactionList.ToArray().Length + 1, account, System.Convert.ToInt32(amount.text), reciever, allBanks[i].accountTransactions);
+            tx.Init(allBanks[i].transactionList.Count + 1, account, System.Convert.ToInt32(amount.text), reciever, allBanks[i].accountTransactions);
             
             //add transaction to specific ledger
             allBanks[i].transactionList.Add(tx);

@@ -50,9 +50,9 @@ public class Bank : MonoBehaviour
     {
         string temp = string.Empty;
 
-        for(int i = 0; i < transactionList.ToArray().Length; i++)
+        for(int i = 0; i < transactionList.Count; i++)
         {
-            temp += transactionList.ToArray()[i].GetTxData();
+            temp += transactionList[i].GetTxData();
         }
         bankLedgerData = temp;
         bankNetworkHash = StaticFunctions.SHA1(bankLedgerData);
@@ -68,7 +68,7 @@ public class Bank : MonoBehaviour
         ledger.gameObject.SetActive(true);
 
         //go through transactionlist and see excess
-        excess = transactionList.ToArray().Length - ledger.viewers.ToArray().Length;
+        excess = transactionList.Count - ledger.viewers.Count;
         
         //if excess is less than 0 then set it to 0
         if(excess < 0)
@@ -77,12 +77,12 @@ public class Bank : MonoBehaviour
         }
 
         //go through viewr
-        for(int i = 0; i < transactionList.ToArray().Length - excess; i++)
+        for(int i = 0; i < transactionList.Count - excess; i++)
         {
             //set it
-            ledger.viewers.ToArray()[i].txViewerTx = transactionList.ToArray()[i + excess];
+            ledger.viewers[i].txViewerTx = transactionList[i + excess];
             //display it
-            ledger.viewers.ToArray()[i].displayValuesOnViewer();
+            ledger.viewers[i].displayValuesOnViewer();
         }
     }
 }

@@ -59,6 +59,6 @@ public class BankAcc : MonoBehaviour
         viewer.gameObject.SetActive(false);
 
         //set send viewer to true
-        sendViewer.gameObject.SetActive(true);
+        sendViewer.SetActive(true);
     }
 }

@@ -23,8 +23,6 @@ public class Node : MonoBehaviour
 
     public NodeViewer viewer;
 
-    private string temp;
-
     private bool okay;
 
     public string Hash
@@ -39,8 +37,7 @@ public class Node : MonoBehaviour
             // flag a node as changed.
             if (okay)
             {
-                temp = hash;
-                if (value != temp)
+                if (value != hash)
                 {
                     OnChange();
                 }
@@ -86,7 +83,7 @@ public class Node : MonoBehaviour
     {
         // Viewing the node clears its changed color.
         GetComponent<Image>().color = origColor;
-        viewer.screen.gameObject.SetActive(true);
+        viewer.screen.SetActive(true);
         viewer.gameObject.SetActive(true);
         viewer.key.text = key;
         viewer.hash.text = hash;

@@ -67,7 +67,7 @@ public class SceneControl : MonoBehaviour
     {
         dialogIndex = 0;
         charIndex = 0;
-        dialogBox.gameObject.SetActive(true);
+        dialogBox.SetActive(true);
         screen.SetActive(true);
         textChar = dialogs[dialogIndex].ToCharArray();
         // Types about 40 characters a second; the next and previous buttons use 0.05, which is
@@ -77,7 +77,7 @@ public class SceneControl : MonoBehaviour
 
     public void ExitDialog()
     {
-        dialogBox.gameObject.SetActive(false);
+        dialogBox.SetActive(false);
         screen.SetActive(false);
     }
 
@@ -126,7 +126,7 @@ public class SceneControl : MonoBehaviour
         // On the last dialog, the box closes instead of moving on.
         if (dialogIndex >= dialogs.Length - 1)
         {
-            dialogBox.gameObject.SetActive(false);
+            dialogBox.SetActive(false);
             screen.SetActive(false);
             previousButton.gameObject.SetActive(false);
         }else{

@@ -91,7 +91,7 @@ public class Wallet : MonoBehaviour
         messageInt = Mathf.Abs(System.Convert.ToInt32(messageBinary,2));        
         int signatureCom = privateKeyInt + messageInt + signatureSpecialNumber;
         byte[] byteArray = StaticFunctions.BinaryToBytesArray(signatureTextTwo.text);
-        string text = new string(System.Text.Encoding.ASCII.GetString(byteArray).ToCharArray());
+        string text = System.Text.Encoding.ASCII.GetString(byteArray);
         // Text that is not hex makes Convert.ToInt32 throw, and no colour is set.
         int sign = System.Convert.ToInt32(text,16);
         if(signatureCom == sign)
