@@ -55,8 +55,8 @@ public class AccViewer : MonoBehaviour
     }
 
     //set the reciever
-    public void SetReciever(BankAcc name)
+    public void SetReciever(BankAcc bankAcc)
     {
-        reciever = name;
+        reciever = bankAcc;
     }
 }

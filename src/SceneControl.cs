@@ -58,9 +58,9 @@ public class SceneControl : MonoBehaviour
     }
 
     //show/hide panel screen raycast
-    public void ShowHidePanelScreen(bool boolean)
+    public void ShowHidePanelScreen(bool show)
     {
-        screen.SetActive(boolean);
+        screen.SetActive(show);
     }
 
     public void StartDialog()

@@ -75,8 +75,8 @@ public class Wallet : MonoBehaviour
         signature = StaticFunctions.DecimalToHex(privateKeyInt + messageInt + signatureSpecialNumber);
         // The hex signature is shown as the binary of its ASCII characters, which Verify reverses.
         byte[] asc = System.Text.Encoding.ASCII.GetBytes(signature);
-        string parse = StaticFunctions.ToBinary(asc);
-        signatureText.text = parse;
+        string binary = StaticFunctions.ToBinary(asc);
+        signatureText.text = binary;
         cam.backgroundColor = normalBG;
     }
 
@@ -109,8 +109,8 @@ public class Wallet : MonoBehaviour
         // Encoded like Sign's output so that Verify can decode it.
         string s = StaticFunctions.GetRandomHexNumber(6);
         byte[] asc = System.Text.Encoding.ASCII.GetBytes(s);
-        string parse = StaticFunctions.ToBinary(asc);
-        signatureTextTwo.text = parse;
+        string binary = StaticFunctions.ToBinary(asc);
+        signatureTextTwo.text = binary;
     }
 
     public void UpdateMessage(bool isFirst)
